@@ -68,6 +68,16 @@ namespace GalvaRex
         /// <param name="overInQuantity"></param>
         public void UpdateOverInQuantity(List<Dt_InboundOrderDetail> inboundOrderDetails, decimal overInQuantity)
         {
+            var orderDetails = inboundOrderDetails.Where(x => x.OverInQuantity < x.OrderQuantity).ToList();
+            decimal surplus = overInQuantity;
+            for (int i = 0; i < orderDetails.Count && surplus > 0; i++)
+            {
+                var detailSurplus = orderDetails[i].OrderQuantity - orderDetails[i].OverInQuantity;
+                var quantity = Math.Min(detailSurplus, surplus);
+                orderDetails[i].OverInQuantity += quantity;
+                if (quantity == detailSurplus) orderDetails[i].OrderDetailStatus = (int)OrderDetailStatusEnum.OverIn;
+                surplus -= quantity;
+            }
         }
     }
 }

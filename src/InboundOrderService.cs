@@ -18,12 +18,9 @@ using DORDEBEX_IInboundService;
 using DORDEBEX_IStockRepository;
 using DORDEBEX_IStockService;
 using DORDEBEX_ITaskInfoRepository;
-using DORDEBEX_ITaskInfoService;
 using DORDEBEX_DTO.Inbound;
 using DORDEBEX_Model.Models;
-using DORDEBEX_DTO;
 using DORDEBEX_DTO.WCSInfo;
-using DORDEBEXWCS_DTO.WCSInfo;
 using Newtonsoft.Json;
 
 namespace GalvaRex
@@ -265,7 +262,7 @@ namespace GalvaRex
                     Db.Ado.CommitTran();
                 }
 
-                List<WMSTaskDTO> wmsTask = _mapper.Map<List<WMSTaskDTO>>(task);
+                List<WMSTaskDTO> wmsTask = _mapper.Map<List<WMSTaskDTO>>(new List<Dt_Task> { task });
                 // The controller is called only after the commit; a send failure leaves the task
                 // stored for a later retry.
                 var result = HttpHelper.PostAsync(WCSInterfaceAddress.ReceiveTask, wmsTask.ToJson(), "application/json", new Dictionary<string, string>());

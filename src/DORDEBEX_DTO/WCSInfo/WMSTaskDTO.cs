@@ -1,0 +1,16 @@
+namespace DORDEBEX_DTO.WCSInfo
+{
+    /// <summary>下发WCS的任务</summary>
+    public class WMSTaskDTO
+    {
+        public int TaskNum { get; set; }
+        public string PalletCode { get; set; }
+        public string Roadway { get; set; }
+        public int TaskType { get; set; }
+        public int TaskState { get; set; }
+        public string SourceAddress { get; set; }
+        public string TargetAddress { get; set; }
+        public string CurrentAddress { get; set; }
+        public string NextAddress { get; set; }
+    }
+}
