@@ -65,5 +65,7 @@ namespace GalvaRex.Tests
             using IServiceScope scope = Factory.Services.CreateScope();
             return use(scope.ServiceProvider);
         }
+
+        protected void Use(Action<IServiceProvider> use) => Use(s => { use(s); return 0; });
     }
 }
