@@ -1,3 +1,4 @@
+using DORDEBEX_IInboundService;
 using DORDEBEX_Model.Models;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
@@ -58,6 +59,8 @@ namespace GalvaRex.Tests
             MainData = new { OrderNo = orderNo, UpperOrderNo = "UP-" + orderNo, OrderType = 100 },
             DetailData = lines.Select(x => new { MaterielCode = x.code, BatchNo = x.batch, OrderQuantity = x.quantity })
         });
+
+        protected Dt_InboundOrder Order(string orderNo) => Use(s => s.GetRequiredService<IInboundOrderService>().GetInboundOrder(orderNo));
 
         /// <summary>在新的作用域里取程序容器中的服务</summary>
         protected T Use<T>(Func<IServiceProvider, T> use)

@@ -14,13 +14,13 @@ namespace GalvaRex.Tests
         public void GetInboundOrder_and_UpdateDataWithDetail_read_and_save_order_with_lines()
         {
             AddOrder("I1", ("M001", "B01", 4), ("M002", "B01", 6));
-            Dt_InboundOrder order = Use(s => s.GetRequiredService<IInboundOrderService>().GetInboundOrder("I1"));
+            Dt_InboundOrder order = Order("I1");
             order.OrderStatus = 1;
             order.Details.ForEach(x => x.ReceiptQuantity = 2);
 
             Assert.True(Use(s => s.GetRequiredService<IInboundOrderService>().UpdateDataWithDetail(order)));
 
-            Dt_InboundOrder saved = Use(s => s.GetRequiredService<IInboundOrderService>().GetInboundOrder("I1"));
+            Dt_InboundOrder saved = Order("I1");
             Assert.Equal(1, saved.OrderStatus);
             Assert.Equal(new[] { 2m, 2m }, saved.Details.Select(x => x.ReceiptQuantity));
         }

@@ -1,4 +1,3 @@
-using DORDEBEX_IInboundService;
 using DORDEBEX_Model.Models;
 using Microsoft.Extensions.DependencyInjection;
 using SqlSugar;
@@ -9,8 +8,6 @@ namespace GalvaRex.Tests
     public class InboundOrderTests : AppTest
     {
         public InboundOrderTests(AppFactory factory) : base(factory) { }
-
-        private Dt_InboundOrder Order(string orderNo) => Use(s => s.GetRequiredService<IInboundOrderService>().GetInboundOrder(orderNo));
 
         [Fact]
         public void AddData_stores_order_with_lines_and_reserves_location()
@@ -31,17 +28,17 @@ namespace GalvaRex.Tests
         public void AddData_refuses_unknown_type_unknown_material_used_upstream_number_and_unknown_location()
         {
             AddOrder("A2", ("M001", "B01", 1));
-            object Order(int type, string upper, string material, string location) => new
+            object Body(int type, string upper, string material, string location) => new
             {
                 MainData = new { OrderNo = "A2X", UpperOrderNo = upper, OrderType = type },
                 DetailData = new[] { new { MaterielCode = material, BatchNo = "B01", OrderQuantity = 1m, LocationCode = location } }
             };
 
-            Assert.Equal("未找到该单据类型", (string)Post("AddData", Order(7, "", "M001", null))["message"]);
-            Assert.Equal("有物料信息未录入，请录入物料信息", (string)Post("AddData", Order(100, "", "M404", null))["message"]);
-            Assert.Equal("单据已存在", (string)Post("AddData", Order(100, "UP-A2", "M001", null))["message"]);
-            Assert.Equal("货位【L404】不存在", (string)Post("AddData", Order(100, "", "M001", "L404"))["message"]);
-            Assert.Null(this.Order("A2X"));
+            Assert.Equal("未找到该单据类型", (string)Post("AddData", Body(7, "", "M001", null))["message"]);
+            Assert.Equal("有物料信息未录入，请录入物料信息", (string)Post("AddData", Body(100, "", "M404", null))["message"]);
+            Assert.Equal("单据已存在", (string)Post("AddData", Body(100, "UP-A2", "M001", null))["message"]);
+            Assert.Equal("货位【L404】不存在", (string)Post("AddData", Body(100, "", "M001", "L404"))["message"]);
+            Assert.Null(Order("A2X"));
         }
 
         [Fact]

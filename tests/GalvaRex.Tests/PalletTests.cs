@@ -12,8 +12,6 @@ namespace GalvaRex.Tests
     {
         public PalletTests(AppFactory factory) : base(factory) { }
 
-        private Dt_InboundOrder Order(string orderNo) => Use(s => s.GetRequiredService<IInboundOrderService>().GetInboundOrder(orderNo));
-
         private Dt_StockInfo Stock(string palletCode) => Use(s => s.GetRequiredService<IStockService>().StockInfoService.GetStockByPalletCode(palletCode));
 
         private static object Item(string orderNo, string pallet, string material, string batch = "B01") => new { OrderNo = orderNo, PalletCode = pallet, MaterielCode = material, BatchNo = batch, ReceiptQuantity = 3 };
