@@ -141,13 +141,13 @@ namespace GalvaRex
 
             try
             {
-                List<Dt_InboundOrder> inboundOrders= BaseDal.QueryData(x=>keys.Contains(x.Id));
+                List<Dt_InboundOrder> InboundOrder= BaseDal.QueryData(x=>keys.Contains(x.Id));
                 // Only orders still in Create can be deleted; one non-Create order in the key set
                 // fails the whole batch.
-                if (inboundOrders.FirstOrDefault(x => x.OrderStatus != ((int)InboundStatusEnum.Create).ObjToInt()) != null)
+                if (InboundOrder.FirstOrDefault(x => x.OrderStatus != ((int)InboundStatusEnum.Create).ObjToInt()) != null)
                     throw new Exception("入库单存在组盘入库信息");
 
-                foreach (Dt_InboundOrder order in inboundOrders)
+                foreach (Dt_InboundOrder order in InboundOrder)
                 {
                     // Lines are reloaded from the database by order number because QueryData
                     // returns orders without their details.
@@ -268,15 +268,15 @@ namespace GalvaRex
                 var result = HttpHelper.PostAsync(WCSInterfaceAddress.ReceiveTask, wmsTask.ToJson(), "application/json", new Dictionary<string, string>());
                 // A null result is treated as a timeout from the controller.
                 if (result.Result==null)
-                    throw new Exception($"向WCS下发空托入库任务超时");
+                    throw new Exception("向WCS下发空托入库任务超时");
 
-               WebResponseContent webResponseContent = JsonConvert.DeserializeObject<WebResponseContent>(result.Result)!;
+               WebResponseContent webResponseContent = JsonConvert.DeserializeObject<WebResponseContent>(result.Result);
                 if (webResponseContent == null)
-                    throw new Exception($"下发空托入库任务WCS无响应");
+                    throw new Exception("下发空托入库任务WCS无响应");
                 if (!webResponseContent.Status)
                     throw new Exception(webResponseContent.Message);
 
-                return WebResponseContent.Instance.OK(); ;
+                return WebResponseContent.Instance.OK();
             }
             catch (Exception ex)
             {
@@ -316,7 +316,7 @@ namespace GalvaRex
                     stockInfoDetail = new Dt_StockInfoDetail
                     {
                         Status = ((int)StockStatusEmun.InStock).ObjToInt(),
-                        StockId = stockInfo.Id != 0 ? stockInfo.Id : 0,
+                        StockId = stockInfo.Id,
                         OrderNo = inboundOrder.OrderNo,
                         MaterielName = materielInfo.MaterielName,
                         MaterielCode = materielInfo.MaterielCode,
@@ -425,7 +425,7 @@ namespace GalvaRex
                     x.MaterielName = materielInfos.FirstOrDefault(v => v.MaterielCode == x.MaterielCode)?.MaterielName ?? "";
                     // A new pallet has Id 0, and the stock service is expected to fill in StockId
                     // when it inserts the pallet.
-                    x.StockId = stockInfo.Id != 0 ? stockInfo.Id : 0;
+                    x.StockId = stockInfo.Id;
                 });
 
                 if (stockInfo.Id == 0)
