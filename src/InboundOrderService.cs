@@ -141,13 +141,13 @@ namespace GalvaRex
 
             try
             {
-                List<Dt_InboundOrder> InboundOrder= BaseDal.QueryData(x=>keys.Contains(x.Id));
+                List<Dt_InboundOrder> inboundOrders= BaseDal.QueryData(x=>keys.Contains(x.Id));
                 // Only orders still in Create can be deleted; one non-Create order in the key set
                 // fails the whole batch.
-                if (InboundOrder.FirstOrDefault(x => x.OrderStatus != ((int)InboundStatusEnum.Create).ObjToInt()) != null)
+                if (inboundOrders.FirstOrDefault(x => x.OrderStatus != ((int)InboundStatusEnum.Create).ObjToInt()) != null)
                     throw new Exception("入库单存在组盘入库信息");
 
-                foreach (Dt_InboundOrder order in InboundOrder)
+                foreach (Dt_InboundOrder order in inboundOrders)
                 {
                     // Lines are reloaded from the database by order number because QueryData
                     // returns orders without their details.
@@ -632,16 +632,16 @@ namespace GalvaRex
 
                 // Ten orders per page, newest first; an empty order number lists all orders,
                 // otherwise only the exact match.
-                List<Dt_InboundOrder> InboundOrder = Repository.QueryPage(x => true, pageNo, 10, new Dictionary<string, OrderByType> { { "CreateDate", OrderByType.Desc } }).Rows;
-                var data = from x in InboundOrder
+                List<Dt_InboundOrder> inboundOrders = Repository.QueryPage(x => true, pageNo, 10, new Dictionary<string, OrderByType> { { "CreateDate", OrderByType.Desc } }).Rows;
+                var data = from x in inboundOrders
                            select new { x.OrderNo, x.UpperOrderNo, x.CreateDate, x.Creater };
                 return WebResponseContent.Instance.OK(null, data);
             }
             else
             {
-                List<Dt_InboundOrder> InboundOrder = Repository.QueryPage(x => x.OrderNo == orderNo, pageNo, 10, new Dictionary<string, OrderByType> { { "CreateDate", OrderByType.Desc } }).Rows;
+                List<Dt_InboundOrder> inboundOrders = Repository.QueryPage(x => x.OrderNo == orderNo, pageNo, 10, new Dictionary<string, OrderByType> { { "CreateDate", OrderByType.Desc } }).Rows;
 
-                var data = from x in InboundOrder
+                var data = from x in inboundOrders
                            select new { x.OrderNo, x.UpperOrderNo, x.CreateDate, x.Creater };
                 return WebResponseContent.Instance.OK(null, data);
             }
